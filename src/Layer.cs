@@ -1,0 +1,9 @@
+public enum Layer
+{
+    Fridge,
+    Cupboard,
+    Shower,
+    BathroomCabinet,
+    Bin,
+    CupboardLeft
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PhoneBackButton : MonoBehaviour
+{
+    public void OnClick()
+    {
+        PhoneScript phone = FindObjectOfType<PhoneScript>();
+
+        phone.HidePhone();
+    }
+}

@@ -1,0 +1,28 @@
+using Assets.Scripts;
+using UnityEngine;
+
+public class ToggleLayerItemMixin : ItemMixin
+{
+    public LayerScript layerToToggle;
+    public ToggleLayerItemMixin OverwriteCaller;
+
+    public SFX.SFXClip Sound;
+
+    private void Start()
+    {
+        layerToToggle.LinkCaller(OverwriteCaller ?? this);
+    }
+
+    public override bool PerformAction()
+    {
+        _audioManager.PlaySound(Sound);
+        layerToToggle.Toggle();
+        this.gameObject.SetActive(false);
+        return true;
+    }
+
+    public override bool RequestSetActive()
+    {
+        return true;
+    }
+}
