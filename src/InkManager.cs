@@ -260,7 +260,7 @@ public class InkManager : GameBehaviour
         _textManager.SetNewLine(new TextData
         {
             Content = nextLine,
-            TextType = HasTag(InkTag.Thought) ? TextType.Thought : TextType.Label,
+            TextType = HasTag(InkTag.Thought) ? TextType.StoryThought : TextType.StoryDialogue,
             CharacterName = splitText[0]
         });
     }

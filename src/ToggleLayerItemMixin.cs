@@ -16,7 +16,7 @@ public class ToggleLayerItemMixin : ItemMixin
     public override bool PerformAction()
     {
         _audioManager.PlaySound(Sound);
-        layerToToggle.Toggle();
+        layerToToggle.Toggle(true);
         this.gameObject.SetActive(false);
         return true;
     }
