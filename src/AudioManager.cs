@@ -40,6 +40,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayMainTheme()
     {
+        PlayMusic(Music.MusicClip.MainMenuTheme);
     }
 
     public void AddTenseMusic()

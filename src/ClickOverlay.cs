@@ -5,5 +5,8 @@ using UnityEngine.UI;
 public class ClickOverlay : Assets.Scripts.GameBehaviour {
 
 	public void OnClick() {
+		if (GameState.CanStoryContinue) {
+			_inkManager.PerformNextStep();
+		}
 	}
 }

@@ -107,6 +107,7 @@ public class InkManager : GameBehaviour
 
         story.BindExternalFunction<string>("SetDayTag", tag =>
         {
+            SceneManager.CurrentSceneTag = tag;
         });
 
         story.BindExternalFunction<string, int>("ShowElement", (tag, delay) =>
@@ -148,6 +149,7 @@ public class InkManager : GameBehaviour
 
         story.ObserveVariable("research_setup", (arg, value) => 
         {
+            ResearchSetup = (ResearchSetupState)(int)value;
         });
 
         RefreshChoiceView();
