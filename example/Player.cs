@@ -24,6 +24,7 @@ namespace Example
             Host.Echo = false;
             Host.SceneBuilder = Scenes.Build;
             Host.LayerNames = Scenes.LayerNames;
+            Host.SceneNames = Scenes.SceneNames;
             Directory.CreateDirectory(Application.persistentDataPath);
             UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
             Host.RunFor(Settle);

@@ -22,6 +22,9 @@ namespace Example
         public static readonly List<string> LayerNames = new List<string> { "Default", "ItemsAllDays" }
             .Concat(Enumerable.Range(1, 7).Select(i => "ItemsDay" + i)).ToList();
 
+        public static readonly List<string> SceneNames = new List<string>
+            { "MainMenu", "Kitchen", "LivingRoom", "Bedroom", "Bathroom", "Shopping", "Park", "Restaurant" };
+
         private static readonly Dictionary<string, Sprite> _art = new Dictionary<string, Sprite>();
         private static Sprite Art(string name) => _art.TryGetValue(name, out var s) ? s : _art[name] = new Sprite(name);
 
@@ -449,7 +452,7 @@ namespace Example
             Add<PhoneBackButton>(Press("Back", frame, "Back").gameObject, b => b.GetComponent<Button>().onClick.AddListener(b.OnClick));
             Press("Home", frame, "Home", phone.CloseApplication);
 
-            var messages = Node("MessagesApp", frame, false);
+            var messages = Node("MessagesApp", frame);
             phone.MessagesApp = Add<MessagesAppScript>(messages, m =>
             {
                 m.MessagePrefab = MessagePrefab();
@@ -461,7 +464,7 @@ namespace Example
                 Press("Close", m.MessagePage, "Back", m.CloseMessage);
             });
 
-            var calls = Node("PhoneApp", frame, false);
+            var calls = Node("PhoneApp", frame);
             phone.PhoneApp = Add<PhoneAppScript>(calls, p =>
             {
                 p.CallPage = Node("CallPage", calls, false, 400, 800);
@@ -481,7 +484,7 @@ namespace Example
                 Add<Button>(contact.gameObject).onClick.AddListener(contact.OnClick);
             }
 
-            var notes = Node("NotesApp", frame, false);
+            var notes = Node("NotesApp", frame);
             phone.NotesApp = Add<NotesAppScript>(notes, n =>
             {
                 n.SingleNotePage = Node("NotePage", notes, false, 400, 800);
@@ -496,8 +499,10 @@ namespace Example
                 Press("Close", n.SingleNotePage, "Back", n.CloseNote);
             });
 
+            // The apps are active from the start, shrunk to nothing until opened.
             foreach (var (name, app) in new[] { ("MessagesIcon", messages), ("PhoneIcon", calls), ("NotesIcon", notes) })
             {
+                app.transform.localScale = Vector3.zero;
                 var icon = Add<PhoneIconScript>(Press(name, frame, null).gameObject, i => i.Application = app);
                 icon.GetComponent<Button>().onClick.AddListener(icon.OpenApplication);
                 On(icon.gameObject, EventTriggerType.PointerEnter, icon.HoverStart);

@@ -72,8 +72,18 @@ namespace Ink.Runtime
             return value.IsString() || value.IsBoolean() ? value.ToObject() : value.ToString();
         }
 
-        public bool canContinue => Js.Get("canContinue").AsBoolean();
-        public string Continue() => Call(Js, "Continue").AsString();
+        private bool _continuing;
+
+        /// <summary>False while a Continue is running, so an external function cannot start another one.</summary>
+        public bool canContinue => !_continuing && Js.Get("canContinue").AsBoolean();
+
+        public string Continue()
+        {
+            if (_continuing) throw new InvalidOperationException("The story is already continuing.");
+            _continuing = true;
+            try { return Call(Js, "Continue").AsString(); }
+            finally { _continuing = false; }
+        }
         public void ChooseChoiceIndex(int choiceIdx) => Call(Js, "ChooseChoiceIndex", choiceIdx);
         public void ChoosePathString(string path) => Call(Js, "ChoosePathString", path);
 

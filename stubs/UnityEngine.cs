@@ -379,6 +379,8 @@ namespace UnityEngine
         /// <summary>Makes the objects of the named scene; set by the host.</summary>
         public static Action<string> SceneBuilder;
         public static List<string> LayerNames = new List<string>();
+        /// <summary>The scenes of the build; a load names one of them in any letter case.</summary>
+        public static List<string> SceneNames = new List<string>();
         public static string ActiveScene { get; internal set; } = "";
         public static bool QuitRequested => quitRequested;
         public static readonly List<string> Log = new List<string>();
@@ -548,7 +550,8 @@ namespace UnityEngine
         }
 
         /// <summary>Loads the named scene at the end of the frame.</summary>
-        internal static void RequestLoad(string name) => _sceneToLoad = name;
+        internal static void RequestLoad(string name) =>
+            _sceneToLoad = SceneNames.FirstOrDefault(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) ?? name;
 
         private static void LoadPendingScene()
         {
