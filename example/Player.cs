@@ -22,6 +22,7 @@ namespace Example
         public Player(string scene)
         {
             Host.Echo = false;
+            _printed = Host.Log.Count;
             Host.SceneBuilder = Scenes.Build;
             Host.LayerNames = Scenes.LayerNames;
             Host.SceneNames = Scenes.SceneNames;
@@ -116,7 +117,8 @@ namespace Example
         {
             string shown = string.Join(" ", go.GetComponents<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => $"\"{t.text}\""));
             string sprite = go.GetComponent<Image>()?.sprite?.name;
-            text.AppendLine(PathOf(go) + (sprite != null ? $" [{sprite}]" : "") + (shown.Length > 0 ? " " + shown : ""));
+            string shrunk = go.transform.localScale.x == 0 ? " (shrunk)" : "";
+            text.AppendLine(PathOf(go) + shrunk + (sprite != null ? $" [{sprite}]" : "") + (shown.Length > 0 ? " " + shown : ""));
             foreach (Transform child in go.transform)
                 if (child.gameObject.activeInHierarchy) Describe(child.gameObject, text);
         }

@@ -543,7 +543,6 @@ namespace Example
                 f.RequiredItems = new[] { HoldableTags.Plates };
                 f.Sound = SFX.SFXClip.WashDishes;
                 f.Tag = "Sink";
-                f.Comments = new[] { "The sink is empty." };
             });
             Add<CommentItemMixin>(Item("Cereal", items), c => c.Comments = new[] { "Cereal again? Maybe tomorrow." });
             Add<InventoryItemMixin>(Item("Milk", items, "ItemsDay2"), i => i.Tag = HoldableTags.Milk);
@@ -571,7 +570,6 @@ namespace Example
                 m.Actions = new List<Action> { Action.Cook };
                 m.RequiredItems = new[] { HoldableTags.FruitCut };
                 m.Tag = "Table";
-                m.Comments = new[] { "Nothing to serve yet." };
             });
             Navigation("LivingRoomDoor", items, "LivingRoom", SFX.SFXClip.GoKitchenLiving);
 

@@ -51,7 +51,7 @@ public class InkManager : GameBehaviour
     void Awake()
     {
         story = new Story(InkJSONAsset.text);
-        if (StoryState != null)
+        if (!string.IsNullOrEmpty(StoryState))
         {
             LoadState();
         }

@@ -112,6 +112,7 @@ public class PauseMenu : GameBehaviour {
 	public void StartNewGame() {
 		GameState.ResetState();
 		InventoryManager.ClearInventory();
+		InkManager.ResetState();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Kitchen");
 		GameState.PauseMenuVisible = false;
 	}

@@ -55,7 +55,8 @@ public class LTDescr
         }
         passed += deltaTime;
         float t = Math.Min(passed / time, 1f);
-        _onUpdate?.Invoke(_apply(Eased(_forward ? t : 1 - t)));
+        float value = _apply(Eased(_forward ? t : 1 - t));
+        _onUpdate?.Invoke(value);
         if (t < 1f) return true;
         if (_pingPong && _loops != 0)
         {
@@ -73,7 +74,8 @@ public class LTDescr
 
     private bool Finish()
     {
-        _onUpdate?.Invoke(_apply(Eased(1f)));
+        float value = _apply(Eased(1f));
+        _onUpdate?.Invoke(value);
         _onComplete?.Invoke();
         return false;
     }

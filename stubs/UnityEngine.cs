@@ -307,7 +307,7 @@ namespace UnityEngine
     {
         /// <summary>Where saves go; the host may point it elsewhere.</summary>
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "persistent-data");
-        public static void Quit() => Host.quitRequested = true;
+        public static void Quit() => Host.QuitRequested = true;
     }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
@@ -370,9 +370,9 @@ namespace UnityEngine
         internal static readonly List<GameObject> Live = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        internal static bool building, quitRequested;
+        internal static bool building;
         private static string _sceneToLoad;
-        private static int _framesSinceLoad;
+        private static DateTime _loadedAt;
         private static DateTime _lastFrame = DateTime.Now;
         private static readonly FrameContext _context = new FrameContext();
 
@@ -382,7 +382,7 @@ namespace UnityEngine
         /// <summary>The scenes of the build; a load names one of them in any letter case.</summary>
         public static List<string> SceneNames = new List<string>();
         public static string ActiveScene { get; internal set; } = "";
-        public static bool QuitRequested => quitRequested;
+        public static bool QuitRequested { get; set; }
         public static readonly List<string> Log = new List<string>();
         public static bool Echo = true;
 
@@ -557,7 +557,6 @@ namespace UnityEngine
         {
             string name = _sceneToLoad;
             _sceneToLoad = null;
-            _framesSinceLoad = 0;
             foreach (var g in Live.Where(g => g.transform.parent == null && !g.kept && !g.asset).ToList()) Destroy(g);
             ActiveScene = name;
             var before = new HashSet<GameObject>(Live);
@@ -565,6 +564,7 @@ namespace UnityEngine
             try { SceneBuilder?.Invoke(name); }
             finally { building = false; }
             foreach (var g in Live.Where(g => !before.Contains(g) && g.transform.parent == null).ToList()) Activated(g);
+            _loadedAt = DateTime.Now;
         }
 
         /// <summary>Runs one frame: Start, Update, coroutines, awaited continuations, then a pending scene load.</summary>
@@ -596,19 +596,18 @@ namespace UnityEngine
             }
 
             _context.Drain();
-            _framesSinceLoad++;
             if (_sceneToLoad != null) LoadPendingScene();
         }
 
-        /// <summary>Runs frames for the given real time.</summary>
+        /// <summary>Runs frames for the given real time, counted from the end of a scene load that happens meanwhile.</summary>
         public static void RunFor(double seconds)
         {
-            var end = DateTime.Now.AddSeconds(seconds);
+            var start = DateTime.Now;
             do
             {
                 Frame();
                 Thread.Sleep(10);
-            } while ((DateTime.Now < end || _framesSinceLoad < 3) && !quitRequested);
+            } while (DateTime.Now < (_loadedAt > start ? _loadedAt : start).AddSeconds(seconds) && !QuitRequested);
         }
 
         private class FrameContext : SynchronizationContext

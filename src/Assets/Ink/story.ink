@@ -39,6 +39,9 @@ Joe: Morning! I just came by to drop off your keys.
 Alice: You could have called first, Joe!
 ~ HideCharacter("Joe")
 Joe: Fine, I'm off then.
+-> ask
+
+= ask
 ~ ChangeMood("Alice", "Sad")
 Alice: Sorry. I'm not very hungry this morning.
 * Are you alright?
@@ -49,6 +52,9 @@ Alice: Sorry. I'm not very hungry this morning.
     ~ mental_health = mental_health - 1
 - ~ AddTenseMusic()
 Alice: I'm fine. Really.
+-> note
+
+= note
 ~ RemoveTenseMusic()
 ~ ShowElement("Note", 0)
 Alice: I left you a note on the fridge.
@@ -57,6 +63,9 @@ Alice: Was that the door? No, just the neighbours.
 Me: The mornings here are always the same.
 Me: Coffee, toast, the news on the radio.
 Me: Then off to work. #stop
+-> plates
+
+= plates
 Alice: Could you clean up the plates?
 ~ WaitForAction("clean_plates")
 -> DONE
@@ -127,8 +136,14 @@ Me: Eating. #notext
 Alice: I'm so full. Let's go home.
 ~ ChangeScene("Bedroom")
 Me: Home. #notext
+-> bedtime
+
+=== bedtime ===
 Me: What a day. #summary
 Alice barely ate again. Mom is coming tomorrow.
+-> day2
+
+=== day2 ===
 ~ SetDayTag("day2")
 Alice: Good morning! Did you sleep well?
 Dear diary, today I kept thinking about Alice and how little she eats, and I still do not know how to talk to her about it without making things worse between us, so I will wait for the right moment and watch over her. #diarynote
