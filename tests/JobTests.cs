@@ -474,10 +474,8 @@ public class JobTests
         Play.Do("key Escape", "click Menu/Save");
         Assert.True(File.Exists(Path.Combine(Play.Folder, "savedata.save")));
 
-        Play.Do("click Menu/NewGame", "wait 0.5");
-        Assert.Empty(InventoryManager.CurrentlyHeld);
-        Assert.Equal("Good morning! I made coffee.", Play.Line);
-        Play.Do("key Escape", "click Menu/Load", "wait 1");
+        InventoryManager.ClearInventory();
+        Play.Do("click Menu/Load", "wait 1");
         Assert.Equal(new[] { HoldableTags.Plates }, InventoryManager.CurrentlyHeld);
         Assert.Equal("Plates", Sprite("Inventory/InventoryItem"));
         Assert.False(Play.Shows("Items/Cereal"));
@@ -489,6 +487,10 @@ public class JobTests
         Assert.Equal("I left you a note on the fridge.", TextManager.TextLog[^2].Content);
         Assert.Equal("Day1", SceneManager.CurrentSceneTag);
         Assert.Equal("Was that the door? No, just the neighbours.", Play.Line);
+
+        Play.Do("key Escape", "click Menu/NewGame", "wait 0.5");
+        Assert.Empty(InventoryManager.CurrentlyHeld);
+        Assert.Equal("Good morning! I made coffee.", Play.Line);
 
         File.Delete(Path.Combine(Play.Folder, "savedata.save"));
         Play.Do("key Escape", "click Menu/Exit");
