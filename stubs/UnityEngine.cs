@@ -148,8 +148,6 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public int childCount => children.Count;
-
         public void SetParent(Transform parent, bool worldPositionStays = true)
         {
             Vector3 world = position;
@@ -189,7 +187,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2(0, 0);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
     }
 
     public struct Vector3
@@ -203,7 +200,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public struct Color
@@ -215,7 +211,6 @@ namespace UnityEngine
         public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
         public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
         public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-        public override string ToString() => $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})";
     }
 
     public struct Color32
@@ -236,8 +231,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public void SetFloat(string name, float value) => floats[name] = value;
+        private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+        public void SetFloat(string name, float value) => _floats[name] = value;
     }
 
     public class AudioSource : Behaviour
@@ -269,7 +264,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum KeyCode { None, Return, Escape, Space, A }
+    public enum KeyCode { None, Return, Escape, A }
 
     public static class Input
     {
