@@ -315,7 +315,7 @@ public class JobTests
     public void J12_Phone()
     {
         Play.Start("Kitchen");
-        Play.Do("click PhoneWidget");
+        Play.Do("click PhoneWidget", "wait 0.3");
         Assert.True(GameState.PhoneShowing);
         Assert.True(Play.Find("PhoneWidget").transform.position.x > Screen.width);
         Assert.Equal(540f, Play.Find("PhoneFrame").transform.position.y, 1);
