@@ -118,7 +118,9 @@ namespace Example
             string shown = string.Join(" ", go.GetComponents<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => $"\"{t.text}\""));
             string sprite = go.GetComponent<Image>()?.sprite?.name;
             string shrunk = go.transform.localScale.x == 0 ? " (shrunk)" : "";
-            text.AppendLine(PathOf(go) + shrunk + (sprite != null ? $" [{sprite}]" : "") + (shown.Length > 0 ? " " + shown : ""));
+            var at = go.transform.localPosition;
+            string moved = at.x != 0 || at.y != 0 ? $" @{go.transform.position.x:0},{go.transform.position.y:0}" : "";
+            text.AppendLine(PathOf(go) + shrunk + moved + (sprite != null ? $" [{sprite}]" : "") + (shown.Length > 0 ? " " + shown : ""));
             foreach (Transform child in go.transform)
                 if (child.gameObject.activeInHierarchy) Describe(child.gameObject, text);
         }
