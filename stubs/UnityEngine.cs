@@ -428,16 +428,20 @@ namespace UnityEngine
                     }
         }
 
+        private static readonly Dictionary<(Type, string), MethodInfo> _lifecycle = new Dictionary<(Type, string), MethodInfo>();
+
+        /// <summary>Calls the named lifecycle method of the component's class or a base class, found once a class.</summary>
         private static void Call(MonoBehaviour mb, string method)
         {
-            for (var type = mb.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            if (!_lifecycle.TryGetValue((mb.GetType(), method), out var m))
             {
-                var m = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (m == null) continue;
-                try { m.Invoke(mb, null); }
-                catch (TargetInvocationException e) { Print(LogType.Error, e.InnerException); }
-                return;
+                for (var type = mb.GetType(); m == null && type != typeof(MonoBehaviour); type = type.BaseType)
+                    m = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                _lifecycle[(mb.GetType(), method)] = m;
             }
+            if (m == null) return;
+            try { m.Invoke(mb, null); }
+            catch (TargetInvocationException e) { Print(LogType.Error, e.InnerException); }
         }
 
         internal static void Destroy(Object obj)
