@@ -64,6 +64,8 @@ namespace Example
                 case "click": return Pointer(Find(words[1]), EventTriggerType.PointerClick);
                 case "hover": return Pointer(Find(words[1]), EventTriggerType.PointerEnter);
                 case "unhover": return Pointer(Find(words[1]), EventTriggerType.PointerExit);
+                case "press": return Pointer(Find(words[1]), EventTriggerType.PointerDown);
+                case "release": return Pointer(Find(words[1]), EventTriggerType.PointerUp);
                 case "call": return Call(Find(words[1]), words[2], words.Skip(3).ToArray());
                 case "key": Host.PressKey(Enum.Parse<KeyCode>(words[1], true)); return "";
                 case "mouse": Host.MoveMouse(float.Parse(words[1]), float.Parse(words[2])); return "";

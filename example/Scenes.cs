@@ -5,6 +5,7 @@ using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.Audio;
 using Assets.Scripts.Laptop;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -55,13 +56,13 @@ namespace Example
 
         private static Image Picture(GameObject go, string sprite = null) => Add<Image>(go, i => i.sprite = sprite == null ? null : Art(sprite));
 
-        /// <summary>A button with an image and a child text; the click is its inspector-set call.</summary>
+        /// <summary>A button with an image and a child text; the click is its inspector-set hook.</summary>
         private static Button Press(string name, GameObject parent, string text, UnityAction onClick = null, bool active = true)
         {
             var go = Node(name, parent, active);
             Picture(go, name);
             var button = Add<Button>(go);
-            if (onClick != null) button.onClick.AddListener(onClick);
+            if (onClick != null) UnityEventTools.AddVoidPersistentListener(button.onClick, onClick);
             if (text != null) Label("Text", go, text);
             return button;
         }
@@ -70,7 +71,7 @@ namespace Example
         {
             var trigger = go.GetComponent<EventTrigger>() ?? go.AddComponent<EventTrigger>();
             var entry = new EventTrigger.Entry { eventID = type };
-            entry.callback.AddListener(data => action());
+            UnityEventTools.AddVoidPersistentListener(entry.callback, action);
             trigger.triggers.Add(entry);
         }
 
@@ -124,7 +125,9 @@ namespace Example
         {
             if (_choicePrefab != null) return _choicePrefab;
             var button = Press("ChoiceButton", null, "");
-            Add<ChoiceText>(button.gameObject, c => c.Text = button.GetComponentInChildren<Text>(true));
+            var choiceText = Add<ChoiceText>(button.gameObject, c => c.Text = button.GetComponentInChildren<Text>(true));
+            On(button.gameObject, EventTriggerType.PointerEnter, choiceText.SetActive);
+            On(button.gameObject, EventTriggerType.PointerExit, choiceText.SetDefault);
             return _choicePrefab = Host.MakeAsset(button);
         }
 
@@ -152,11 +155,14 @@ namespace Example
             if (_messagePrefab != null) return _messagePrefab;
             var go = Node("Message");
             Picture(go);
-            Add<MessageScript>(go, m =>
+            var message = Add<MessageScript>(go, m =>
             {
                 m.SenderField = Label("Sender", go);
                 m.PreviewField = Label("Preview", go);
             });
+            On(go, EventTriggerType.PointerClick, message.OnClick);
+            On(go, EventTriggerType.PointerEnter, message.OnHoverStart);
+            On(go, EventTriggerType.PointerExit, message.OnHoverEnd);
             return _messagePrefab = Host.MakeAsset(go);
         }
 
@@ -168,8 +174,7 @@ namespace Example
             Add<LaptopScript>(laptop);
 
             var mail = Node("MailApp", laptop, false);
-            Add<LaptopApplication>(mail);
-            Press("Close", mail, "x");
+            Press("Close", mail, "x", Add<LaptopApplication>(mail).CloseApplication);
             var view = Node("EmailView", mail);
             Add<EmailViewScript>(view, v =>
             {
@@ -186,31 +191,41 @@ namespace Example
             {
                 var email = Node("Email", list);
                 Picture(email);
-                Add<EmailListItemScript>(email, e =>
+                var item = Add<EmailListItemScript>(email, e =>
                 {
                     e.Subject = Label("Subject", email, subject);
                     e.Sender = Label("Sender", email, sender);
                     e.EmailContent = content;
                     e.InitialMail = initial;
                 });
+                On(email, EventTriggerType.PointerClick, item.ItemClicked);
+                On(email, EventTriggerType.PointerEnter, item.OnHoverStart);
+                On(email, EventTriggerType.PointerExit, item.OnHoverEnd);
+                On(email, EventTriggerType.PointerDown, item.OnClickStart);
+                On(email, EventTriggerType.PointerUp, item.OnClickEnd);
             }
-            Add<LaptopIcon>(Node("MailIcon", laptop), i => i.Application = mail);
+            var mailIcon = Add<LaptopIcon>(Node("MailIcon", laptop), i => i.Application = mail);
+            On(mailIcon.gameObject, EventTriggerType.PointerClick, mailIcon.OpenApplication);
 
             var browser = Node("BrowserApp", laptop, false);
             var browserScript = Add<BrowserScript>(browser);
-            Press("Close", browser, "x");
+            Press("Close", browser, "x", browserScript.CloseApplication);
             var tabBar = Node("TabBar", browser);
             browserScript.TabBar = Add<TabBarScript>(tabBar, t =>
             {
                 t.PrimaryTab = Press("PrimaryTab", tabBar, "").gameObject;
                 t.SecondaryTab = Press("SecondaryTab", tabBar, "").gameObject;
+                UnityEventTools.AddStringPersistentListener(t.PrimaryTab.GetComponent<Button>().onClick, t.TabClicked, "primary");
+                UnityEventTools.AddStringPersistentListener(t.SecondaryTab.GetComponent<Button>().onClick, t.TabClicked, "secondary");
                 t.BrowserScript = browserScript;
             });
             browserScript.Google = Node("Goggles", browser, false);
             Label("Search", browserScript.Google, "Goggles Search");
             browserScript.WebMDWebsite = WebMDPage(browser);
             // BrowserIcon is internal to the game's assembly, so it is added by its type's name.
-            ((LaptopIcon)Node("BrowserIcon", laptop).AddComponent(typeof(LaptopIcon).Assembly.GetType("Assets.Scripts.Laptop.BrowserIcon"))).Application = browser;
+            var browserIcon = (LaptopIcon)Node("BrowserIcon", laptop).AddComponent(typeof(LaptopIcon).Assembly.GetType("Assets.Scripts.Laptop.BrowserIcon"));
+            browserIcon.Application = browser;
+            On(browserIcon.gameObject, EventTriggerType.PointerClick, browserIcon.OpenApplication);
             return _laptopItems = Host.MakeAsset(laptop);
         }
 
@@ -229,8 +244,7 @@ namespace Example
                 d.TreatmentHeadline = Label("TreatmentHeadline", details);
                 d.TreatmentText = Label("Treatment", details);
             });
-            Press("Back", results, "Back");
-            Add<WebMDScript>(page, w =>
+            var webMD = Add<WebMDScript>(page, w =>
             {
                 w.NoConversationSymptoms = "Headache,Cough,Fever,Tiredness,Dizziness,Sneezing";
                 w.FoodConversationSymptoms = "Skipping meals,Weight loss,Sore throat,Headache,Cough,Tiredness";
@@ -239,13 +253,14 @@ namespace Example
                 w.IrrelevantSymptomsComments = new[] { "That doesn't sound like her.", "No, that's not it." };
                 w.SymptomButtonPrefab = SymptomButtonPrefab();
                 w.SymptomGrid = Add<GridLayoutGroup>(Node("Grid", symptoms));
-                w.NextButton = Press("Next", symptoms, "Next");
+                w.NextButton = Press("Next", symptoms, "Next", w.GoToResultsPage);
                 w.NextButton.interactable = false;
                 w.ResultItemPrefab = ResultItemPrefab();
                 w.ResultsContainer = Node("Results", results);
                 w.SymptomsPage = symptoms;
                 w.ResultsPage = results;
             });
+            Press("Back", results, "Back", webMD.GoBackToSymptomsPage);
             return page;
         }
 
@@ -253,11 +268,14 @@ namespace Example
         {
             if (_symptomButtonPrefab != null) return _symptomButtonPrefab;
             var button = Press("Symptom", null, "");
-            Add<SymptomButtonScript>(button.gameObject, s =>
+            var symptom = Add<SymptomButtonScript>(button.gameObject, s =>
             {
                 s.NormalColor = Color.white;
                 s.PressedColor = Color.cyan;
             });
+            UnityEventTools.AddVoidPersistentListener(button.onClick, symptom.OnClick);
+            On(button.gameObject, EventTriggerType.PointerEnter, symptom.HoverStart);
+            On(button.gameObject, EventTriggerType.PointerExit, symptom.HoverEnd);
             return _symptomButtonPrefab = Host.MakeAsset(button);
         }
 
@@ -266,7 +284,7 @@ namespace Example
             if (_resultItemPrefab != null) return _resultItemPrefab;
             var go = Node("Result");
             Label("Name", go);
-            Add<WebMDResultsListItem>(go);
+            On(go, EventTriggerType.PointerClick, Add<WebMDResultsListItem>(go).ItemClicked);
             return _resultItemPrefab = Host.MakeAsset(go);
         }
 
@@ -482,6 +500,8 @@ namespace Example
                 });
                 Label("Text", contact.gameObject, name);
                 Add<Button>(contact.gameObject).onClick.AddListener(contact.OnClick);
+                On(contact.gameObject, EventTriggerType.PointerEnter, contact.OnHoverStart);
+                On(contact.gameObject, EventTriggerType.PointerExit, contact.OnHoverEnd);
             }
 
             var notes = Node("NotesApp", frame);
@@ -493,7 +513,10 @@ namespace Example
                 n.NoteListItems = Enumerable.Range(0, 7).Select(i =>
                 {
                     int index = i;
-                    return Press("Note", notes, $"Day {i + 1}", () => n.OpenNote(index), false).gameObject;
+                    var note = Press("Note", notes, $"Day {i + 1}", () => n.OpenNote(index), false).gameObject;
+                    On(note, EventTriggerType.PointerEnter, n.OnHoverStart);
+                    On(note, EventTriggerType.PointerExit, n.OnHoverEnd);
+                    return note;
                 }).ToArray();
                 n.ScrollRect = Add<ScrollRect>(notes);
                 Press("Close", n.SingleNotePage, "Back", n.CloseNote);

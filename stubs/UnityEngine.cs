@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine and its UI, Events, EventSystems and SceneManagement
-// namespaces). It is not the engine: a plain host that gives the game's scripts the members they call,
+// namespaces, and the editor's UnityEventTools). It is not the engine: a plain host that gives the game's scripts the members they call,
 // with the object lifecycle, scene loads, frames, events, UI data and audio that logs what it plays.
 // Host is the host's side of it: the scene builder hook, layer names, frames, keys and the mouse.
 using System;
@@ -532,7 +532,9 @@ namespace UnityEngine
         {
             if (value == null) return null;
             if (map.TryGetValue(value, out var mapped)) return mapped;
-            if (value is Events.UnityEventBase) return Activator.CreateInstance(value.GetType());
+            if (value is Events.UnityEventBase unityEvent) return unityEvent.CopyFor(map);
+            if (value is EventSystems.EventTrigger.Entry entry)
+                return new EventSystems.EventTrigger.Entry { eventID = entry.eventID, callback = (EventSystems.EventTrigger.TriggerEvent)entry.callback.CopyFor(map) };
             if (value is Array array && !fieldType.GetElementType().IsValueType)
             {
                 var copy = Array.CreateInstance(fieldType.GetElementType(), array.Length);
@@ -654,8 +656,29 @@ namespace UnityEngine.Events
         protected void Add(Delegate listener) => _listeners.Add(listener);
         protected void Remove(Delegate listener) => _listeners.Remove(listener);
 
+        /// <summary>The inspector's hooks: a method with no argument or a fixed string, set by UnityEventTools.</summary>
+        private readonly List<(Delegate call, string argument)> _persistent = new List<(Delegate, string)>();
+        internal void AddPersistent(Delegate call, string argument) => _persistent.Add((call, argument));
+
+        /// <summary>Runs the hooks, which come before the listeners added by code.</summary>
+        protected void RunHooks()
+        {
+            foreach (var (call, argument) in _persistent.ToList().Where(p => !IsDead(p.call.Target)))
+                if (call is UnityAction action) action(); else ((UnityAction<string>)call)(argument);
+        }
+
         /// <summary>Listeners whose target is a destroyed object are skipped, as the engine does.</summary>
         protected IEnumerable<Delegate> Live() => _listeners.ToList().Where(d => !IsDead(d.Target));
+
+        /// <summary>A clone's event: the hooks whose target is in the cloned hierarchy, pointed at its copy there.</summary>
+        internal UnityEventBase CopyFor(IDictionary<object, object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            foreach (var (call, argument) in _persistent)
+                if (call.Target != null && map.TryGetValue(call.Target, out var target))
+                    copy.AddPersistent(Delegate.CreateDelegate(call.GetType(), target, call.Method), argument);
+            return copy;
+        }
 
         private static bool IsDead(object target)
         {
@@ -669,21 +692,33 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => Add(call);
         public void RemoveListener(UnityAction call) => Remove(call);
-        public void Invoke() { foreach (UnityAction d in Live()) d(); }
+        public void Invoke() { RunHooks(); foreach (UnityAction d in Live()) d(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> d in Live()) d(arg0); }
+        public void Invoke(T0 arg0) { RunHooks(); foreach (UnityAction<T0> d in Live()) d(arg0); }
     }
 
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) => Add(call);
         public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> d in Live()) d(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { RunHooks(); foreach (UnityAction<T0, T1> d in Live()) d(arg0, arg1); }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    using UnityEngine.Events;
+
+    /// <summary>The editor's way to set an inspector hook (a persistent listener) on an event.</summary>
+    public static class UnityEventTools
+    {
+        public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) => unityEvent.AddPersistent(call, null);
+        public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) => unityEvent.AddPersistent(call, argument);
     }
 }
 

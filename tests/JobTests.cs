@@ -262,20 +262,20 @@ public class JobTests
     public void J10_LaptopApps()
     {
         OpenLaptop();
-        Play.Do("call LaptopItems/MailIcon OpenApplication");
+        Play.Do("click LaptopItems/MailIcon");
         Assert.Equal("Weekly report", Play.Get<Text>("EmailView/Subject").text);
         Assert.Equal("Boss", Play.Get<Text>("EmailView/Sender").text);
         Assert.Equal("Hi,\nplease send the weekly report by Friday.\nThanks", Play.Get<Text>("EmailView/Content").text);
-        Play.Do("call Emails/Email#2 ItemClicked");
+        Play.Do("click Emails/Email#2");
         Assert.Equal("Dinner?", Play.Get<Text>("EmailView/Subject").text);
-        Play.Do("call MailApp CloseApplication");
+        Play.Do("click MailApp/Close");
         Assert.False(Play.Shows("MailApp"));
 
-        Play.Do("call LaptopItems/BrowserIcon OpenApplication");
+        Play.Do("click LaptopItems/BrowserIcon");
         Assert.True(Play.Shows("BrowserApp/OnlineMD"));
-        Play.Do("call TabBar TabClicked primary");
+        Play.Do("click TabBar/PrimaryTab");
         Assert.Equal("OnlineMD", Play.Get<Text>("TabBar/PrimaryTab/Text").text);
-        Play.Do("call TabBar TabClicked secondary");
+        Play.Do("click TabBar/SecondaryTab");
         Assert.Equal("Goggles", Play.Get<Text>("TabBar/PrimaryTab/Text").text);
         Assert.Equal("OnlineMD", Play.Get<Text>("TabBar/SecondaryTab/Text").text);
         Assert.True(Play.Shows("BrowserApp/Goggles"));
@@ -286,24 +286,24 @@ public class JobTests
     public void J11_SymptomResearch()
     {
         OpenLaptop();
-        Play.Do("call LaptopItems/BrowserIcon OpenApplication");
+        Play.Do("click LaptopItems/BrowserIcon");
         var symptoms = Play.Find("Grid").GetComponentsInChildren<Text>().Select(t => t.text);
         Assert.Equal("Skipping meals,Weight loss,Sore throat,Headache,Cough,Tiredness".Split(','), symptoms);
-        Play.Do("call Grid/Symptom OnClick", "call Grid/Symptom#2 OnClick");
+        Play.Do("click Grid/Symptom", "click Grid/Symptom#2");
         Assert.False(Play.Get<Button>("SymptomsPage/Next").interactable);
-        Play.Do("call Grid/Symptom#3 OnClick");
+        Play.Do("click Grid/Symptom#3");
         Assert.True(Play.Get<Button>("SymptomsPage/Next").interactable);
 
-        Play.Do("call BrowserApp/OnlineMD GoToResultsPage", "call Results/Result#2 ItemClicked");
+        Play.Do("click SymptomsPage/Next", "click Results/Result#2");
         Assert.Equal("Premenstrual Syndrome (PMS)", Play.Get<Text>("Details/Name").text);
-        Play.Do("call BrowserApp/OnlineMD GoBackToSymptomsPage");
+        Play.Do("click ResultsPage/Back");
         Assert.Empty(Object.FindObjectsOfType<WebMDResultsListItem>());
         Assert.True(Play.Shows("SymptomsPage"));
 
-        Play.Do("call BrowserApp/OnlineMD GoToResultsPage");
+        Play.Do("click SymptomsPage/Next");
         var results = Object.FindObjectsOfType<WebMDResultsListItem>().Select(r => r.GetComponentInChildren<Text>().text);
         Assert.Equal(new[] { "Bulimia", "Premenstrual Syndrome (PMS)", "Iron Deficiency Anemia", "Concussion", "Anxiety" }, results);
-        Play.Do("call Results/Result ItemClicked");
+        Play.Do("click Results/Result");
         Assert.Equal("Bulimia", Play.Get<Text>("Details/Name").text);
         Assert.Equal("Bulimia... could that be it?", Play.Line);
         Play.Do("click ClickOverlay", "wait 1.5");
@@ -352,7 +352,7 @@ public class JobTests
         Assert.Equal(3, Object.FindObjectsOfType<MessageScript>().Length);
 
         Clicks(1);
-        Play.Do("click PhoneWidget", "click PhoneFrame/MessagesIcon", "call MessagesApp/List/Message OnClick");
+        Play.Do("click PhoneWidget", "click PhoneFrame/MessagesIcon", "click MessagesApp/List/Message");
         Assert.Equal("Mom", Play.Get<Text>("MessagePage/Sender").text);
         Assert.StartsWith("I'm arriving tomorrow", Play.Get<Text>("MessagePage/Content").text);
         Assert.Equal("Mom is coming tomorrow. I should call Joe.", Play.Line);
@@ -422,15 +422,18 @@ public class JobTests
     public void J17_FastForward()
     {
         Play.Start("Kitchen");
-        Play.Do("call FastForward StartFastForwarding", "wait 1");
+        GameState.FastForwardOn = true;
+        Play.Do("release FastForward");
+        Assert.Equal("Good morning! I made coffee.", Play.Line);
+        Play.Do("press FastForward", "wait 1");
         Assert.True(GameState.ChoiceVisible);
         Assert.False(GameState.FastForwardOn);
-        Play.Do("click Choices/ChoiceButton", "call FastForward StartFastForwarding", "wait 1");
+        Play.Do("click Choices/ChoiceButton", "press FastForward", "wait 1");
         Assert.Equal("Then off to work.", Play.Line);
         Assert.False(GameState.FastForwardOn);
 
         Clicks(2);
-        Play.Do("call FastForward StartFastForwarding");
+        Play.Do("press FastForward");
         Assert.False(GameState.FastForwardOn);
     }
 
@@ -545,17 +548,17 @@ public class JobTests
         Assert.Equal("CursorInteract", Cursor.current.name);
         Play.Do("unhover Exit");
         Assert.Equal("CursorDefault", Cursor.current.name);
-        Play.Do("call Load Shrink");
+        Play.Do("press Load");
         Assert.Equal((0.96f, 1.92f), (Play.Find("Load").transform.localScale.x, Play.Find("Load").transform.localScale.y));
-        Play.Do("call Load Release");
+        Play.Do("release Load");
         Assert.Equal(2f, Play.Find("Load").transform.localScale.y, 3);
 
         Assert.Contains("UI plays NewGame", Play.Do("click NewGame"));
         Play.Knot("day1.ask");
         Clicks(1);
-        Play.Do("call Choices/ChoiceButton SetActive");
+        Play.Do("hover Choices/ChoiceButton");
         Assert.Equal(Color.cyan, Play.Get<Text>("Choices/ChoiceButton/Text").color);
-        Play.Do("call Choices/ChoiceButton SetDefault");
+        Play.Do("unhover Choices/ChoiceButton");
         Assert.Equal(Color.white, Play.Get<Text>("Choices/ChoiceButton/Text").color);
     }
 
