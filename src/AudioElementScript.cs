@@ -15,7 +15,7 @@ public class AudioElementScript : GameBehaviour
 
         // if the index is the same as the last played sound, choose a different sound than the last one played
         // ESSENTIAL TO MAKE ARRAY OF SOUNDS TO NEVER EXCEED 2 SOUNDS
-        int soundToPlay = Random.Range(0, Sounds.Length-1); // Select random sound
+        int soundToPlay = Random.Range(0, Sounds.Length); // Select random sound
         // On a repeat, step to a neighbouring index, so two calls in a row differ whenever more
         // than one clip exists.
         if(_lastPlayedSoundIndex == soundToPlay && Sounds.Length != 1) soundToPlay = soundToPlay == Sounds.Length-1 ? soundToPlay - 1 : soundToPlay + 1;

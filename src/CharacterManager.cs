@@ -135,6 +135,7 @@ public class CharacterManager: GameBehaviour
     {
         if (!System.Enum.TryParse(characterName, out CharacterName characterNameEnum)) {
             Debug.LogWarning("Failed to parse character name to character enum: " + characterName);
+            return;
         }
         if (!System.Enum.TryParse(characterMood, out Mood moodEnum)) {
             Debug.Log("Failed to parse character mood to enum: " + characterMood);
@@ -171,6 +172,7 @@ public class CharacterManager: GameBehaviour
         
         if (!System.Enum.TryParse(characterName, out CharacterName characterNameEnum)) {
             Debug.LogWarning("Failed to parse character name to character enum: " + characterName);
+            return;
         }
 
         // if they were already on stage
@@ -204,6 +206,7 @@ public class CharacterManager: GameBehaviour
     {
         if (!System.Enum.TryParse(characterName, out CharacterName characterNameEnum)) {
             Debug.LogWarning("Failed to parse character name to character enum: " + characterName);
+            return;
         }
 
         // Fires whether or not the character is on stage.

@@ -1,6 +1,7 @@
 using Assets.Scripts;
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 
 public class CharacterUI : GameBehaviour
 {
@@ -31,6 +32,13 @@ public class CharacterUI : GameBehaviour
     private Sprite[] _talkingSprites;
     private int _currentSpriteIndex = 0;
 
+    private CharacterManager _listenedManager;
+    private UnityAction<Position> _onCharacterRemoved;
+    private UnityAction<Character> _onMoodChanged;
+    private UnityAction<CharacterName, SpeakingLength> _onStartedTalking;
+    private UnityAction<CharacterName> _onStoppedTalking;
+    private UnityAction<CharacterName> _onAngryAnimationRequested;
+
     public void Init(Character data, float onScreenX, float initialPositionX, float initialOffsetX, float animationSpeed, bool animation, CharacterMoods moods)
     {
         _data = data;
@@ -47,10 +55,10 @@ public class CharacterUI : GameBehaviour
 
     private void Awake()
     {
-        var characterManager = FindObjectOfType<CharacterManager>();
+        var characterManager = _listenedManager = FindObjectOfType<CharacterManager>();
         characterManager.CharacterRemoved.AddListener
         (
-            delegate (Position characterPosition)
+            _onCharacterRemoved = delegate (Position characterPosition)
             {
                 if (characterPosition == _data.Position)
                 {
@@ -61,7 +69,7 @@ public class CharacterUI : GameBehaviour
 
         characterManager.MoodChanged.AddListener
         (
-            delegate (Character character)
+            _onMoodChanged = delegate (Character character)
             {
                 if (_data.Position == character.Position && _data.Name == character.Name)
                 {
@@ -74,7 +82,7 @@ public class CharacterUI : GameBehaviour
 
         characterManager.StartedTalking.AddListener
         (
-            delegate (CharacterName characterName, SpeakingLength talkingLength)
+            _onStartedTalking = delegate (CharacterName characterName, SpeakingLength talkingLength)
             {
                 if (_data.Name == characterName)
                 {
@@ -89,7 +97,7 @@ public class CharacterUI : GameBehaviour
 
         characterManager.StoppedTalking.AddListener
         (
-            delegate (CharacterName characterName)
+            _onStoppedTalking = delegate (CharacterName characterName)
             {
                 StopTalkingAnimation();
             }
@@ -97,7 +105,7 @@ public class CharacterUI : GameBehaviour
 
         characterManager.AngryAnimationRequested.AddListener
         (
-            delegate (CharacterName character)
+            _onAngryAnimationRequested = delegate (CharacterName character)
             {
                 if (_data.Name == character)
                 {
@@ -105,6 +113,15 @@ public class CharacterUI : GameBehaviour
                 }
             }
         );
+    }
+
+    private void OnDestroy()
+    {
+        _listenedManager.CharacterRemoved.RemoveListener(_onCharacterRemoved);
+        _listenedManager.MoodChanged.RemoveListener(_onMoodChanged);
+        _listenedManager.StartedTalking.RemoveListener(_onStartedTalking);
+        _listenedManager.StoppedTalking.RemoveListener(_onStoppedTalking);
+        _listenedManager.AngryAnimationRequested.RemoveListener(_onAngryAnimationRequested);
     }
 
     private new void Update()
@@ -194,7 +211,6 @@ public class CharacterUI : GameBehaviour
         if (GameState.FastForwardOn)
         {
             _talkingTime /= 2;
-            _talkingDelay /= 2;
         }
 
         _beenTalkingFor = 0;
@@ -214,6 +230,7 @@ public class CharacterUI : GameBehaviour
     {
         _beenTalkingFor = 0;
         _isTalking = false;
+        UpdateSprite();
     }
 
     private void Remove()

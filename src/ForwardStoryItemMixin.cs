@@ -23,7 +23,12 @@ public class ForwardStoryItemMixin : ItemMixin
     private void Awake()
     {
         UpdateItemActive();
-        GameState.WaitingForNewAction.AddListener(() => UpdateItemActive());
+        GameState.WaitingForNewAction.AddListener(UpdateItemActive);
+    }
+
+    private void OnDestroy()
+    {
+        GameState.WaitingForNewAction.RemoveListener(UpdateItemActive);
     }
 
 
@@ -98,7 +103,7 @@ public class ForwardStoryItemMixin : ItemMixin
             return;
         }
 
-        int index = UnityEngine.Random.Range(0, Comments.Length - 1);
+        int index = UnityEngine.Random.Range(0, Comments.Length);
         if (_lastShowedCommentIndex == index && Comments.Length != 1)
         {
             index = index == Comments.Length - 1 ? index - 1 : index + 1;

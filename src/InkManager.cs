@@ -221,11 +221,11 @@ public class InkManager : GameBehaviour
 
         if (!string.IsNullOrEmpty(_lastChoice) && nextLine.StartsWith(_lastChoice))
         {
-            nextLine = nextLine.TrimStart(_lastChoice.ToCharArray());
+            nextLine = nextLine.Substring(_lastChoice.Length);
             nextLine = nextLine.TrimStart();
             if (string.IsNullOrEmpty(nextLine))
             {
-                DisplayNextLine();
+                PerformNextStep();
                 return;
             }
         }
@@ -256,14 +256,14 @@ public class InkManager : GameBehaviour
             }
         }
         
-        var splitText = nextLine.Split(':');
-        nextLine = splitText[1].Trim();
+        var splitText = nextLine.Split(new[] { ':' }, 2);
+        nextLine = splitText[splitText.Length - 1].Trim();
 
         _textManager.SetNewLine(new TextData
         {
             Content = nextLine,
             TextType = HasTag(InkTag.Thought) ? TextType.StoryThought : TextType.StoryDialogue,
-            CharacterName = splitText[0]
+            CharacterName = splitText.Length > 1 ? splitText[0] : string.Empty
         });
     }
     

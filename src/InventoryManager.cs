@@ -61,7 +61,7 @@ public class InventoryManager : GameBehaviour
         var tag = CurrentlyHeld.Find(x => x == item);
         CurrentlyHeld.Remove(tag);
 
-        Destroy(_itemsUI.GetComponentsInChildren<Image>().FirstOrDefault(x => x.sprite == GetImageForTag(item)).gameObject);
+        Destroy(_itemsUI.GetComponentsInChildren<Image>().FirstOrDefault(x => x.sprite == GetImageForTag(item))?.gameObject);
         Debug.Log("Item " + item + " has been removed from inventory");
     }
 

@@ -167,7 +167,7 @@ public class MessagesAppScript : Assets.Scripts.GameBehaviour
 
         for (int i = messages.Count - 1; i >= 0; i--)
         {
-            AddMessageToList(messages[i].Tag);
+            AddMessageToList(messages[i]);
         }
     }
 }

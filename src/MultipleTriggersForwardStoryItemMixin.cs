@@ -20,7 +20,12 @@ public class MultipleTriggersForwardStoryItemMixin : ItemMixin
     private void Awake()
     {
         UpdateItemActive();
-        GameState.WaitingForNewAction.AddListener(() => UpdateItemActive());
+        GameState.WaitingForNewAction.AddListener(UpdateItemActive);
+    }
+
+    private void OnDestroy()
+    {
+        GameState.WaitingForNewAction.RemoveListener(UpdateItemActive);
     }
 
 
@@ -84,7 +89,7 @@ public class MultipleTriggersForwardStoryItemMixin : ItemMixin
             return;
         }
 
-        int index = Random.Range(0, Comments.Length - 1);
+        int index = Random.Range(0, Comments.Length);
         if (_lastShowedCommentIndex == index && Comments.Length != 1)
         { 
             index = index == Comments.Length - 1 ? index - 1 : index + 1;

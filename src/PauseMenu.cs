@@ -66,8 +66,8 @@ public class PauseMenu : GameBehaviour {
 
 	public void LoadGame() {
 		if (File.Exists(Application.persistentDataPath + "/savedata.save")) {
-			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/savedata.save", FileMode.Open);
+			BinaryFormatter bf = new BinaryFormatter { Binder = new SaveBinder() };
+			using FileStream file = File.Open(Application.persistentDataPath + "/savedata.save", FileMode.Open);
 			file.Position = 0;
 			Save save = (Save)bf.Deserialize(file);
 			file.Close();

@@ -27,6 +27,7 @@ public class PhoneAppContactScript : GameBehaviour
 
     private void UpdateItemActive()
     {
+        _callable = false;
         if (GameState.WaitingForAction != Assets.Scripts.Action.None)
         {
             if (AssignedActions.Contains(GameState.WaitingForAction))

@@ -92,6 +92,7 @@ public static class SceneManager
 
         ShowingElements.Add(tag);
         await Task.Delay(delay);
+        if (!ShowingElements.Contains(tag)) return;
 
         ShowElementRequested.Invoke(tag);
     }

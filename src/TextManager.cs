@@ -147,7 +147,7 @@ public class TextManager : Assets.Scripts.GameBehaviour
 
 	public void ToggleTextView(bool value)
 	{
-		ShouldToggleTextViewEvent.Invoke(false, true);
+		ShouldToggleTextViewEvent.Invoke(value, true);
 	}
 
 	private void AddLineToTextLog(TextData text)

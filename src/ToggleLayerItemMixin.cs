@@ -10,7 +10,7 @@ public class ToggleLayerItemMixin : ItemMixin
 
     private void Start()
     {
-        layerToToggle.LinkCaller(OverwriteCaller ?? this);
+        layerToToggle.LinkCaller(OverwriteCaller != null ? OverwriteCaller : this);
     }
 
     public override bool PerformAction()

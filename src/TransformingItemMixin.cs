@@ -46,7 +46,7 @@ public class TransformingItemMixin : ItemMixin {
 
 	public string GetDefaultComment() {
 		if (DefaultComments == null || DefaultComments.Length == 0) return null;
-		int randomIndex = Random.Range(0, DefaultComments.Length - 1);
+		int randomIndex = Random.Range(0, DefaultComments.Length);
 		if (_lastShowedCommentIndex == randomIndex && DefaultComments.Length != 1) {
 			randomIndex = randomIndex == DefaultComments.Length - 1 ? randomIndex - 1 : randomIndex + 1;
 		}

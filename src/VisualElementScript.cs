@@ -176,6 +176,6 @@ public class VisualElementScript : GameBehaviour
         _currentAnimationLoopTime = 0f;
         // The float overload includes both ends, so 3 to 8 seconds with the defaults.
         _totalAnimationLoopTime = UnityEngine.Random.Range(AnimationLoopMinTime, AnimationLoopMaxTime);
-        _isAnimationLoopRunning = true;
+        _isAnimationLoopRunning = AnimationSprite != null;
     }
 }

@@ -449,11 +449,13 @@ namespace UnityEngine
             if (obj is null || obj.destroyed) return;
             if (obj is Component c && !(obj is Transform))
             {
+                if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
             }
             var go = obj as GameObject ?? ((Component)obj).gameObject;
+            foreach (var mb in SelfAndDescendants(go).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToList()) Call(mb, "OnDestroy");
             go.transform.parent?.children.Remove(go.transform);
             foreach (var g in SelfAndDescendants(go).ToList())
             {

@@ -135,6 +135,10 @@ public class JobTests
         UnityEngine.SceneManagement.SceneManager.LoadScene("Kitchen");
         Play.Do("wait 1");
         Assert.False(Play.Shows("Items/Plates"));
+
+        log = Play.Do("call InventoryManager AddItem Cheese", "call InventoryManager RemoveItem Cheese");
+        Assert.Contains("Item Cheese has been removed from inventory", log);
+        Assert.Empty(InventoryManager.CurrentlyHeld);
     }
 
     [Fact]
@@ -192,9 +196,18 @@ public class JobTests
         UnityEngine.SceneManagement.SceneManager.LoadScene("Kitchen");
         Play.Do("wait 1");
         Assert.True(Play.Shows("Items/Note"));
+        var note = Play.Get<VisualElementScript>("Items/Note");
+        note.OnClickSprite = Play.Get<Image>("Items/Cat").sprite;
+        note.AnimationLoopMinTime = note.AnimationLoopMaxTime = 0.5f;
+        Play.Do("call Items/Note ToggleOnClickSprite", "call Items/Note ToggleOnClickSprite");
+        Assert.Equal("Note", Sprite("Items/Note"));
         Play.Knot("clean_plates");
         Assert.False(Play.Shows("Items/Note"));
         Assert.DoesNotContain("Note", SceneManager.ShowingElements);
+        SceneManager.RequestShowElement("Note", 300);
+        SceneManager.RequestHideElement("Note");
+        Play.Do("wait 0.6");
+        Assert.False(Play.Shows("Items/Note"));
 
         Play.Do("click Items/Cat");
         Assert.Equal("CatClicked", Sprite("Items/Cat"));
@@ -366,6 +379,11 @@ public class JobTests
         Clicks(1);
         Play.Do("click PhoneWidget", "click PhoneFrame/PhoneIcon", "click PhoneApp/Mom");
         Assert.Contains(Play.Line, new[] { "I don't need to call Mom now.", "Mom is probably busy." });
+        GameState.WaitingForAction = Action.TakeLaptop;
+        Play.Do("click PhoneApp/Joe");
+        Assert.False(Play.Shows("CallPage"));
+        Assert.Equal("I don't need to call Joe now.", Play.Line);
+        GameState.WaitingForAction = Action.CallJoe;
 
         Play.Do("click PhoneApp/Joe");
         Assert.Equal("Joe", Play.Get<Text>("CallPage/Name").text);
@@ -416,6 +434,11 @@ public class JobTests
         Play.Do("click Diary/Done", "wait 1.5");
         Assert.Equal("Day3", SceneManager.CurrentSceneTag);
         Assert.Equal("A new day. Let's have breakfast.", Play.Line);
+
+        Play.Start("Kitchen");
+        Play.Knot("day2");
+        Clicks(1);
+        Assert.StartsWith("Dear diary, today", Play.Line);
     }
 
     [Fact]
