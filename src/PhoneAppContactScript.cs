@@ -20,9 +20,12 @@ public class PhoneAppContactScript : GameBehaviour
         _phoneApp = FindObjectOfType<PhoneAppScript>();
         UpdateItemActive();
 
-        GameState.WaitingForNewAction.AddListener(() => {
-            UpdateItemActive();
-        });
+        GameState.WaitingForNewAction.AddListener(UpdateItemActive);
+    }
+
+    private void OnDestroy()
+    {
+        GameState.WaitingForNewAction.RemoveListener(UpdateItemActive);
     }
 
     private void UpdateItemActive()
@@ -49,9 +52,9 @@ public class PhoneAppContactScript : GameBehaviour
         {
             int randomIndex = UnityEngine.Random.Range(0, NotCallingComments.Length - 1); // -1 as we don't want to use the last item
 
-            if (_lastShowedCommentIndex == randomIndex && NotCallingComments.Length != 1) // So we don't get the same comment twice in a row
+            if (_lastShowedCommentIndex == randomIndex && NotCallingComments.Length > 2) // So we don't get the same comment twice in a row
             {
-                randomIndex = randomIndex == NotCallingComments.Length - 1 ? randomIndex - 1 : randomIndex + 1;
+                randomIndex = randomIndex == NotCallingComments.Length - 2 ? randomIndex - 1 : randomIndex + 1;
             }
 
             _textManager.DisplayComment(NotCallingComments[randomIndex]);

@@ -10,10 +10,11 @@ public class PhoneAppScript : Assets.Scripts.GameBehaviour
     public Image CallingIcon;
     private LTDescr _callingAnim;
     public bool IsCalling = false;
+    private UnityEngine.Events.UnityAction _finishCallListener;
     
     private void Start()
     {
-        GameState.WaitingForNewAction.AddListener(async () => {
+        GameState.WaitingForNewAction.AddListener(_finishCallListener = async () => {
             if (GameState.WaitingForAction == Action.FinishCallWithJoe)
             {
                 await System.Threading.Tasks.Task.Delay(700); // Make a noticeable pause before the next action
@@ -28,6 +29,11 @@ public class PhoneAppScript : Assets.Scripts.GameBehaviour
                 _gameManager.RecordAction(GameState.WaitingForAction);
             }
         });
+    }
+
+    private void OnDestroy()
+    {
+        GameState.WaitingForNewAction.RemoveListener(_finishCallListener);
     }
 
     public void CallPerson(string name, Action? action)
