@@ -14,7 +14,7 @@ public class CharacterMoods
         return Moods.FirstOrDefault(x => x.Mood == mood)?.Sprite;
     }
 
-    public Sprite[] GetTalkingSpritesFoorMood(Mood mood)
+    public Sprite[] GetTalkingSpritesForMood(Mood mood)
     {
         return Moods.FirstOrDefault(x => x.Mood == mood)?.TalkingSprites;
     }

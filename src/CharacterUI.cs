@@ -190,7 +190,7 @@ public class CharacterUI : GameBehaviour
 
     private void StartTalkingAnimation(SpeakingLength length)
     {
-        _talkingSprites = _moods.GetTalkingSpritesFoorMood(_data.Mood);
+        _talkingSprites = _moods.GetTalkingSpritesForMood(_data.Mood);
         switch (length)
         {
             case SpeakingLength.Short:

@@ -103,8 +103,8 @@ public class PhoneScript : GameBehaviour
 
         _audioManager.PlaySound(SFX.SFXClip.PhoneClose);
 
-        int midScreenY = -Screen.height;
-        LeanTween.moveY(PhoneFrame, midScreenY, 0.4f).setEase(LeanTweenType.easeInSine);
+        int offScreenY = -Screen.height;
+        LeanTween.moveY(PhoneFrame, offScreenY, 0.4f).setEase(LeanTweenType.easeInSine);
 
         // Show widget
         FindObjectOfType<PhoneWidgetScript>().ShowWidget();

@@ -132,12 +132,12 @@ public class VisualElementScript : GameBehaviour
         }
 
         // DisplayComment receives the same toggle, or null when there is no click sprite.
-        System.Action ActionArg = null;
+        System.Action callback = null;
         if (OnClickSprite != null) {
-            ActionArg = ToggleOnClickSprite;
+            callback = ToggleOnClickSprite;
         }
 
-        _textManager.DisplayComment(Comments[selectedComment], ActionArg);
+        _textManager.DisplayComment(Comments[selectedComment], callback);
         _lastShowedCommentIndex = selectedComment;
     }
 
