@@ -124,7 +124,7 @@ public class CharacterUI : GameBehaviour
         _listenedManager.AngryAnimationRequested.RemoveListener(_onAngryAnimationRequested);
     }
 
-    private new void Update()
+    private void Update()
     {
         if (Input.GetKeyDown(KeyCode.A))
         {

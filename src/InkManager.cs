@@ -325,7 +325,7 @@ public class InkManager : GameBehaviour
     Button CreateChoiceView(string text)
     {
         // Creates the button from a prefab
-        Button choice = Instantiate(ButtonPrefab) as Button;
+        Button choice = Instantiate(ButtonPrefab);
         choice.transform.SetParent(ButtonsLayout.transform, false);
 
         // Sets the text for the button

@@ -39,13 +39,13 @@ public class MessagesAppScript : Assets.Scripts.GameBehaviour
         MessagePageContent.text = string.Empty;
 
         RectTransform rt = MessagePage.GetComponent<RectTransform>();
-        MessagePage.LeanMoveLocalX(rt.rect.width, 0.0f).setOnComplete(new System.Action(() => {
+        MessagePage.LeanMoveLocalX(rt.rect.width, 0.0f).setOnComplete(() => {
             MessagePage.SetActive(true);
 
             MessagePageSender.text = message.Name;
             MessagePageContent.text = message.MessageText;
 
-            MessagePage.LeanMoveLocalX(0.0f, 0.3f).setEaseInOutSine().setOnComplete(new System.Action(() => {
+            MessagePage.LeanMoveLocalX(0.0f, 0.3f).setEaseInOutSine().setOnComplete(() => {
                 if (message.AssignedAction != Assets.Scripts.Action.None)
                 {
                     bool success = _gameManager.RecordAction(message.AssignedAction);
@@ -57,8 +57,8 @@ public class MessagesAppScript : Assets.Scripts.GameBehaviour
                 }
 
                 message.MessageRead = true;
-            }));
-        }));
+            });
+        });
     }
 
     public void CloseMessage()
@@ -66,11 +66,11 @@ public class MessagesAppScript : Assets.Scripts.GameBehaviour
         _audioManager.PlayUISound(UISFX.UISFXClip.PhoneClickBack);
 
         RectTransform rt = MessagePage.GetComponent<RectTransform>();
-        MessagePage.LeanMoveLocalX(rt.rect.width, 0.3f).setEaseInOutSine().setOnComplete(new System.Action(() => {
+        MessagePage.LeanMoveLocalX(rt.rect.width, 0.3f).setEaseInOutSine().setOnComplete(() => {
             MessagePage.SetActive(false);
 
             MessagePage.LeanMoveLocalX(0.0f, 0.0f);
-        }));
+        });
     }
 
     public void ReceiveMessage(string tag)

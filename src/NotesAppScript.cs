@@ -47,12 +47,12 @@ public class NotesAppScript : LaptopApplication
         GameObject note = NoteListItems[index];
 
         RectTransform rt = SingleNotePage.GetComponent<RectTransform>();
-        SingleNotePage.LeanMoveLocalX(rt.rect.width, 0.0f).setOnComplete(new System.Action(() => {
+        SingleNotePage.LeanMoveLocalX(rt.rect.width, 0.0f).setOnComplete(() => {
             SingleNotePage.SetActive(true);
             SingleNotePageTitle.text = note?.GetComponentInChildren<Text>().text;
             SingleNotePageContent.text = SeenSummaries[index];
             SingleNotePage.LeanMoveLocalX(0.0f, 0.3f).setEaseInOutSine();
-        }));
+        });
     }
 
     public void CloseNote()
@@ -60,11 +60,11 @@ public class NotesAppScript : LaptopApplication
         _audioManager.PlayUISound(UISFX.UISFXClip.PhoneClickBack);
 
         RectTransform rt = SingleNotePage.GetComponent<RectTransform>();
-        SingleNotePage.LeanMoveLocalX(rt.rect.width, 0.3f).setEaseInOutSine().setOnComplete(new System.Action(() => {
+        SingleNotePage.LeanMoveLocalX(rt.rect.width, 0.3f).setEaseInOutSine().setOnComplete(() => {
             SingleNotePage.SetActive(false);
 
             SingleNotePage.LeanMoveLocalX(0.0f, 0.0f);
-        }));
+        });
     }
 
     public void OpenSummaryNote(string summary)
@@ -82,11 +82,11 @@ public class NotesAppScript : LaptopApplication
 
     public void OnHoverStart()
     {
-        _uiManager.UpdateCursorImage(global::UIManager.CursorImage.Interact);
+        _uiManager.UpdateCursorImage(UIManager.CursorImage.Interact);
     }
 
     public void OnHoverEnd()
     {
-        _uiManager.UpdateCursorImage(global::UIManager.CursorImage.Default);
+        _uiManager.UpdateCursorImage(UIManager.CursorImage.Default);
     }
 }

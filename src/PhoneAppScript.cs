@@ -42,10 +42,10 @@ public class PhoneAppScript : Assets.Scripts.GameBehaviour
         _audioManager.PlaySound(SFX.SFXClip.PhoneCall);
 
         RectTransform rt = CallPage.GetComponent<RectTransform>();
-        CallPage.LeanMoveLocalX(rt.rect.width, 0.0f).setOnComplete(new System.Action(() => {
+        CallPage.LeanMoveLocalX(rt.rect.width, 0.0f).setOnComplete(() => {
             CallPage.SetActive(true);
             CallingPersonName.text = name;
-            CallPage.LeanMoveLocalX(0.0f, 0.3f).setEaseInOutSine().setOnComplete(new System.Action(async () => {
+            CallPage.LeanMoveLocalX(0.0f, 0.3f).setEaseInOutSine().setOnComplete(async () => {
                 StartCallingAnimation();
 
                 // Join call
@@ -53,8 +53,8 @@ public class PhoneAppScript : Assets.Scripts.GameBehaviour
 
                 if (action.HasValue)
                     _gameManager.RecordAction(action.Value);
-            }));
-        }));
+            });
+        });
     }
 
     private void StartCallingAnimation()
@@ -72,11 +72,11 @@ public class PhoneAppScript : Assets.Scripts.GameBehaviour
         StopCallingAnimation();
          
         RectTransform rt = CallPage.GetComponent<RectTransform>();
-        CallPage.LeanMoveLocalX(rt.rect.width, 0.3f).setEaseInOutSine().setOnComplete(new System.Action(() => {
+        CallPage.LeanMoveLocalX(rt.rect.width, 0.3f).setEaseInOutSine().setOnComplete(() => {
             CallPage.SetActive(false);
 
             CallPage.LeanMoveLocalX(0.0f, 0.0f);
-        }));
+        });
 
         IsCalling = false;
     }

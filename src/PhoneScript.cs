@@ -55,11 +55,11 @@ public class PhoneScript : GameBehaviour
 
         _audioManager.PlayUISound(UISFX.UISFXClip.PhoneButtonMenu);
 
-        _openApplication.LeanScale(new Vector3(0.0f, 0.0f, 0.0f), 0.4f).setEaseInBack().setOnComplete(new System.Action(() => {
+        _openApplication.LeanScale(new Vector3(0.0f, 0.0f, 0.0f), 0.4f).setEaseInBack().setOnComplete(() => {
             _openApplication.LeanAlpha(0.0f, 0.0f);
             _openApplication.SetActive(false);
             _openApplication = null;
-        }));
+        });
     }
 
     public void ShowPhone(System.Action callback = null)
@@ -97,9 +97,9 @@ public class PhoneScript : GameBehaviour
 
         LeanTween.value(Background, 2f, 0f, 1f).setOnUpdate((float val) => {
             backgroundImage.material.SetFloat("_Size", val);
-        }).setOnComplete(new System.Action(() => {
+        }).setOnComplete(() => {
             Background.SetActive(false);
-        }));
+        });
 
         _audioManager.PlaySound(SFX.SFXClip.PhoneClose);
 
@@ -135,11 +135,11 @@ public class PhoneScript : GameBehaviour
         FindObjectOfType<PhoneWidgetScript>().HideWidget(false);
         NotesApp.OpenSummaryNote(summary);
 
-        ShowPhone(new System.Action(() => {
-            OpenApplication(NotesApp.gameObject, new System.Action(() => {  
+        ShowPhone(() => {
+            OpenApplication(NotesApp.gameObject, () => {  
                 _summarySequenceRunning = false;
-            }));
-        }));
+            });
+        });
     }
 
     public void NotificationRequested(string type, string tag)

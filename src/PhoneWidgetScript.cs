@@ -27,12 +27,12 @@ public class PhoneWidgetScript : Assets.Scripts.GameBehaviour
     {
         IsRinging = true;
 
-        gameObject.LeanRotateZ(15f, 0.2f).setEase(LeanTweenType.easeInOutBack).setOnComplete(new System.Action(() => {
-            gameObject.LeanRotateZ(-15f, 0.2f).setEase(LeanTweenType.easeInOutBack).setLoopPingPong(3).setOnComplete(new System.Action(() => {
+        gameObject.LeanRotateZ(15f, 0.2f).setEase(LeanTweenType.easeInOutBack).setOnComplete(() => {
+            gameObject.LeanRotateZ(-15f, 0.2f).setEase(LeanTweenType.easeInOutBack).setLoopPingPong(3).setOnComplete(() => {
                 gameObject.LeanRotateZ(0.0f, 0.2f).setEase(LeanTweenType.easeInOutBack);
                 IsRinging = false;
-            }));
-        }));
+            });
+        });
     }
 
     public void OnClick()
@@ -57,12 +57,12 @@ public class PhoneWidgetScript : Assets.Scripts.GameBehaviour
 
         float targetX = Screen.width + gameObject.GetComponent<RectTransform>().rect.width;
 
-        LeanTween.moveX(gameObject, targetX, 0.3f).setEase(LeanTweenType.easeInSine).setOnComplete(new System.Action(() => {
+        LeanTween.moveX(gameObject, targetX, 0.3f).setEase(LeanTweenType.easeInSine).setOnComplete(() => {
             if (showPhone)
             {
                 _phone.ShowPhone();
             }
-        }));
+        });
     }
 
     public void HoverStart()

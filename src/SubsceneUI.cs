@@ -44,7 +44,7 @@ public class SubsceneUI : Assets.Scripts.GameBehaviour
 
     public void ExitSubscene()
     {
-        _uiManager.SubsceneCoverFadeIn(new System.Action(() => {
+        _uiManager.SubsceneCoverFadeIn(() => {
             foreach (Transform child in ItemsContainer.GetComponentInChildren<Transform>())
             {
                 if (child.gameObject != ItemsContainer.gameObject)
@@ -55,7 +55,7 @@ public class SubsceneUI : Assets.Scripts.GameBehaviour
 
             ToggleObject(false);
             _uiManager.SubsceneCoverFadeOut();
-        }));
+        });
     }
 
     private void ToggleObject(bool value)
