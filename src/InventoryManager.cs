@@ -58,8 +58,7 @@ public class InventoryManager : GameBehaviour
             return;
         }
 
-        var tag = CurrentlyHeld.Find(x => x == item);
-        CurrentlyHeld.Remove(tag);
+        CurrentlyHeld.Remove(item);
 
         Destroy(_itemsUI.GetComponentsInChildren<Image>().FirstOrDefault(x => x.sprite == GetImageForTag(item))?.gameObject);
         Debug.Log("Item " + item + " has been removed from inventory");

@@ -25,23 +25,22 @@ public class PhoneScript : GameBehaviour
 
     public void OpenApplication(GameObject application, System.Action callback = null)
     {
-        GameObject appToOpen = application.gameObject;
-        appToOpen.LeanAlpha(0.0f, 0.0f);
-        appToOpen.SetActive(true);
+        application.LeanAlpha(0.0f, 0.0f);
+        application.SetActive(true);
 
-        appToOpen.LeanScale(new Vector3(0.0f, 0.0f, 0.0f), 0.0f);
-        appToOpen.LeanAlpha(1.0f, 0.0f);
+        application.LeanScale(new Vector3(0.0f, 0.0f, 0.0f), 0.0f);
+        application.LeanAlpha(1.0f, 0.0f);
 
         if (callback != null)
         {
-            appToOpen.LeanScale(new Vector3(1.0f, 1.0f, 1.0f), 0.5f).setEaseOutBack().setOnComplete(callback);
+            application.LeanScale(new Vector3(1.0f, 1.0f, 1.0f), 0.5f).setEaseOutBack().setOnComplete(callback);
         }
         else
         {
-            appToOpen.LeanScale(new Vector3(1.0f, 1.0f, 1.0f), 0.5f).setEaseOutBack();
+            application.LeanScale(new Vector3(1.0f, 1.0f, 1.0f), 0.5f).setEaseOutBack();
         }
 
-        _openApplication = appToOpen;
+        _openApplication = application;
     }
 
     public void CloseApplication()

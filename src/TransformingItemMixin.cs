@@ -60,8 +60,7 @@ public class TransformingItemMixin : ItemMixin {
 	}
 
 	private string GetCommentForJobDone() {
-		HoldableTags item = ItemToProduce;
-		return item switch {
+		return ItemToProduce switch {
 			HoldableTags.FruitCut => "Mmm, so good! she'll love it!",
 			_ => string.Empty
 		};

@@ -76,8 +76,7 @@ public class WebMDScript : GameBehaviour {
 		ResultsPage.SetActive(true);
 		bool isCorrect = true;
 		foreach (SymptomButtonScript button in _symptomButtons) {
-			SymptomButtonScript script = button.GetComponent<SymptomButtonScript>();
-			if (script.IsRelevant && !script.IsSelected || !script.IsRelevant && script.IsSelected) {
+			if (button.IsRelevant && !button.IsSelected || !button.IsRelevant && button.IsSelected) {
 				isCorrect = false;
 			}
 		}
