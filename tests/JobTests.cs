@@ -23,7 +23,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J01_StoryStartsWithTheScene()
+    public void StoryStartsWithTheScene()
     {
         string log = Play.Start("Kitchen");
         Assert.Equal("Alice", Play.Get<Text>("TextView/Name").text);
@@ -38,7 +38,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_AdvanceDialogue()
+    public void AdvanceDialogue()
     {
         Play.Start("Kitchen");
         Clicks(1);
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_Choices()
+    public void Choices()
     {
         Play.Start("Kitchen");
         Play.Knot("day1.ask");
@@ -72,7 +72,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_CharactersOnStage()
+    public void CharactersOnStage()
     {
         Play.Start("Kitchen");
         var alice = Play.Find("Characters/Character");
@@ -95,7 +95,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_AwaitedActions()
+    public void AwaitedActions()
     {
         Play.Start("Kitchen");
         Play.Knot("cook");
@@ -115,7 +115,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_ItemsArePickedUpAndForwardTheStory()
+    public void ItemsArePickedUpAndForwardTheStory()
     {
         Play.Start("Kitchen");
         Play.Do("click Items/Plates");
@@ -142,7 +142,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_ItemsOpenALayerAndTransformFruit()
+    public void ItemsOpenALayerAndTransformFruit()
     {
         Play.Start("Kitchen");
         Play.Knot("clean_plates");
@@ -168,7 +168,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_ItemsCommentZoomAndKeepToTheirDay()
+    public void ItemsCommentZoomAndKeepToTheirDay()
     {
         string log = Play.Start("Kitchen");
         Assert.Contains("Destroying item Milk because the day layer was not the same", log);
@@ -186,7 +186,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_SceneElements()
+    public void SceneElements()
     {
         Play.Start("Kitchen");
         Assert.False(Play.Shows("Items/Note"));
@@ -224,7 +224,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_SceneChange()
+    public void SceneChange()
     {
         Play.Start("LivingRoom");
         Play.Knot("finish_call_with_joe");
@@ -251,7 +251,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_Subscenes()
+    public void Subscenes()
     {
         OpenLaptop();
         Assert.Equal("LaptopBackground", Sprite("Subscene/Background"));
@@ -272,7 +272,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_LaptopApps()
+    public void LaptopApps()
     {
         OpenLaptop();
         Play.Do("click LaptopItems/MailIcon");
@@ -296,7 +296,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_SymptomResearch()
+    public void SymptomResearch()
     {
         OpenLaptop();
         Play.Do("click LaptopItems/BrowserIcon");
@@ -325,7 +325,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_Phone()
+    public void Phone()
     {
         Play.Start("Kitchen");
         Play.Do("click PhoneWidget", "wait 0.3");
@@ -351,7 +351,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_Messages()
+    public void Messages()
     {
         Play.Start("LivingRoom");
         Assert.Equal(2, Object.FindObjectsOfType<MessageScript>().Length);
@@ -372,7 +372,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_Calls()
+    public void Calls()
     {
         Play.Start("LivingRoom");
         Play.Knot("mom_message_read");
@@ -398,7 +398,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_DaySummaryAndNotes()
+    public void DaySummaryAndNotes()
     {
         Play.Start("Bedroom");
         Play.Knot("bedtime");
@@ -422,7 +422,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_Diary()
+    public void Diary()
     {
         Play.Start("Bedroom");
         Play.Knot("day2");
@@ -442,7 +442,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_FastForward()
+    public void FastForward()
     {
         Play.Start("Kitchen");
         GameState.FastForwardOn = true;
@@ -461,7 +461,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_StoryLog()
+    public void StoryLog()
     {
         Play.Start("Kitchen");
         Clicks(1);
@@ -478,7 +478,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_PauseMenuAndSaves()
+    public void PauseMenuAndSaves()
     {
         Play.Start("MainMenu");
         Assert.Equal(1f, Play.Find("ContentWarning").transform.localScale.x, 2);
@@ -525,7 +525,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J20_Audio()
+    public void Audio()
     {
         Play.Start("Kitchen");
         var audio = Play.Only<AudioManager>();
@@ -559,7 +559,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J21_ButtonsAndCursor()
+    public void ButtonsAndCursor()
     {
         Play.Start("MainMenu");
         Assert.Contains("UI plays BigButtonHover", Play.Do("hover NewGame"));
@@ -586,7 +586,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J22_MainMenuBackground()
+    public void MainMenuBackground()
     {
         Play.Start("MainMenu");
         var background = Play.Find("Canvas/Background").transform;
